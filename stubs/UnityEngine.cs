@@ -168,7 +168,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
@@ -277,7 +276,7 @@ namespace UnityEngine
             new Ray(transform.position + new Vector3(position.x, position.y, 0), new Vector3(0, 0, 1));
     }
 
-    public enum WrapMode { Default, Once, Loop, PingPong }
+    public enum WrapMode { Default, Loop, PingPong }
 
     public class AnimationClip : Object
     {
