@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class Image
 {
-    public enum PIXEL_FORMAT { UNKNOWN_FORMAT, RGB888 }
+    public enum PIXEL_FORMAT { RGB888 }
 
     public int Width, Height, BufferWidth, BufferHeight, Stride;
     public byte[] Pixels;
@@ -28,12 +28,8 @@ public class CameraDevice
     public Image Frame;
     private bool rgb888;
 
-    public bool SetFrameFormat(Image.PIXEL_FORMAT format, bool enabled)
-    {
-        if (format != Image.PIXEL_FORMAT.RGB888) return false;
-        rgb888 = enabled;
-        return true;
-    }
+    public void SetFrameFormat(Image.PIXEL_FORMAT format, bool enabled) => rgb888 = enabled;
 
-    public Image GetCameraImage(Image.PIXEL_FORMAT format) => format == Image.PIXEL_FORMAT.RGB888 && rgb888 ? Frame : null;
+    // The frame, once its format has been enabled.
+    public Image GetCameraImage(Image.PIXEL_FORMAT format) => rgb888 ? Frame : null;
 }
