@@ -360,9 +360,6 @@ namespace UnityEngine
             pixels = new byte[width * height * 3];
         }
 
-        // No screen to read from: the pixels stay as they are.
-        public void ReadPixels(Rect source, int destX, int destY) { }
-
         // No graphics card to upload to.
         public void Apply() { }
 

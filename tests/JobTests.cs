@@ -162,6 +162,14 @@ public class JobTests
         Engine.Frame(new Vector3(720, 290, 0));
         Assert.False(shake.active);
         Assert.Equal(2, GameObject.FindGameObjectsWithTag("shake_vfx").Length);
+        Engine.Frame(new Vector3(720, 290, 0));
+        Engine.Frame(new Vector3(720, 290, 0));
+        Assert.Empty(GameObject.FindGameObjectsWithTag("shake_vfx"));
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { Engine.Frame(new Vector3(720, 290, 0)); } finally { Console.SetOut(console); }
+        Assert.DoesNotContain("Exception", output.ToString());
     }
 
     [Fact]

@@ -26,7 +26,7 @@ public class divan_change_color : MonoBehaviour
     {
         if (GUI.Button(new Rect((float)(Screen.width - 100), (float)(Screen.height - 310), 40f, 40f), "关闭"))
         {
-            GameObject.FindWithTag("shake_vfx").SetActive(false);
+            GameObject.FindWithTag("shake_vfx")?.SetActive(false);
         }
         if (GUI.Button(new Rect((float)(Screen.width - 100), (float)(Screen.height - 250), 40f, 40f), "重播"))
         {

@@ -41,7 +41,6 @@ public class TakePicture : MonoBehaviour
             // RGB24 matches the RGB888 frame format requested above, three bytes per pixel.
             Texture2D imgTexture = new Texture2D(imgFormatInfo.Width, imgFormatInfo.Height, TextureFormat.RGB24, false);
             imgFormatInfo.CopyToTexture(imgTexture);
-            imgTexture.ReadPixels(new Rect(0, 0, imgFormatInfo.Width, imgFormatInfo.Height), 0, 0);
             imgTexture.Apply();
 
             byte[] bytes = imgTexture.EncodeToPNG();
