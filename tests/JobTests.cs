@@ -50,6 +50,16 @@ public class JobTests
         for (var i = 0; i < count; i++) Engine.Frame();
     }
 
+    // One frame; returns what it wrote to the console.
+    private static string FrameOutput(Vector3? click = null)
+    {
+        var console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { Engine.Frame(click); } finally { Console.SetOut(console); }
+        return output.ToString();
+    }
+
     [Fact]
     public void TouchPlaysTheReactionThenIdleAgain()
     {
@@ -139,12 +149,9 @@ public class JobTests
         var texture = new Texture2D(400, 100, TextureFormat.RGB24, false) { name = "logo" };
         new GameObject("logo").AddComponent<alnozaLogo1>().LogoTexture = texture;
         new GameObject("logo name").AddComponent<logo_name>().LogoTexture = texture;
-        var console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { Engine.Frame(); } finally { Console.SetOut(console); }
-        Assert.Contains("GUI.DrawTexture logo (x:280, y:905, width:720, height:180)", output.ToString());
-        Assert.Contains("GUI.DrawTexture logo (x:790, y:1014, width:200, height:61)", output.ToString());
+        var output = FrameOutput();
+        Assert.Contains("GUI.DrawTexture logo (x:280, y:905, width:720, height:180)", output);
+        Assert.Contains("GUI.DrawTexture logo (x:790, y:1014, width:200, height:61)", output);
     }
 
     [Fact]
@@ -165,11 +172,7 @@ public class JobTests
         Engine.Frame(new Vector3(720, 290, 0));
         Engine.Frame(new Vector3(720, 290, 0));
         Assert.Empty(GameObject.FindGameObjectsWithTag("shake_vfx"));
-        var console = Console.Out;
-        var output = new StringWriter();
-        Console.SetOut(output);
-        try { Engine.Frame(new Vector3(720, 290, 0)); } finally { Console.SetOut(console); }
-        Assert.DoesNotContain("Exception", output.ToString());
+        Assert.DoesNotContain("Exception", FrameOutput(new Vector3(720, 290, 0)));
     }
 
     [Fact]
