@@ -54,7 +54,7 @@ public class Timer
 	//指定タイマーの値を取得
 	public virtual float getTime(string key)
 	{
-		object result;
+		float result;
 		if (this.timerList[key] == null)
 		{
 			result = 0f;
@@ -64,7 +64,7 @@ public class Timer
 			Timer.Param timerParam = this.timerList[key] as Timer.Param;
 			result = timerParam.time;
 		}
-		return (float)result;
+		return result;
 	}
 
 	//指定タイマーに時間をセットてスタートさせる
@@ -80,7 +80,7 @@ public class Timer
 	//指定タイマーが停止しているか判定する
 	public virtual bool isStop(string key)
 	{
-		object result;
+		bool result;
 		if (this.timerList[key] == null)
 		{
 			// An unknown key counts as stopped, so the first touch is accepted before "wait" or
@@ -92,7 +92,7 @@ public class Timer
 			Timer.Param timerParam = this.timerList[key] as Timer.Param;
 			result = timerParam.stop;
 		}
-		return (bool)result;
+		return result;
 	}
 }
 

@@ -27,11 +27,11 @@ public class alnozaLogo1 : MonoBehaviour
     {
         this.x = this.LogoTexture.width;
         this.y = this.LogoTexture.height;
-        this.z = (float)this.x / (float)this.y;
+        this.z = (float)this.x / this.y;
         // Integer division: a 1080 px screen gives 180; a 4:1 texture is then 720 wide.
         this.h = Screen.height / 6;
         // Flush with the bottom-right corner, aspect ratio kept.
-        GUI.DrawTexture(new Rect((float)(Screen.width) - (float)(this.h) * this.z, (float)(Screen.height - this.h), (float)(this.h) * this.z, (float)(this.h)), this.LogoTexture);
+        GUI.DrawTexture(new Rect(Screen.width - this.h * this.z, Screen.height - this.h, this.h * this.z, this.h), this.LogoTexture);
     }
 
     public virtual void Main()

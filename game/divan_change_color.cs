@@ -24,11 +24,11 @@ public class divan_change_color : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        if (GUI.Button(new Rect((float)(Screen.width - 100), (float)(Screen.height - 310), 40f, 40f), "关闭"))
+        if (GUI.Button(new Rect(Screen.width - 100, Screen.height - 310, 40f, 40f), "关闭"))
         {
             GameObject.FindWithTag("shake_vfx")?.SetActive(false);
         }
-        if (GUI.Button(new Rect((float)(Screen.width - 100), (float)(Screen.height - 250), 40f, 40f), "重播"))
+        if (GUI.Button(new Rect(Screen.width - 100, Screen.height - 250, 40f, 40f), "重播"))
         {
             // Each press adds another copy of shake at pos; existing copies are left in place.
             UnityEngine.Object.Instantiate(shake, pos, Quaternion.identity);

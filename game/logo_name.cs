@@ -18,7 +18,7 @@ public class logo_name : MonoBehaviour
     public virtual void OnGUI()
     {
         // Fixed 200x61 rectangle, inset 10 px from the right and bottom edges.
-        GUI.DrawTexture(new Rect((float)(Screen.width - 210), (float)(Screen.height - 71), 200f, 61f), this.LogoTexture);
+        GUI.DrawTexture(new Rect(Screen.width - 210, Screen.height - 71, 200f, 61f), this.LogoTexture);
     }
 
     public virtual void Main()
