@@ -7,13 +7,13 @@ public class alnozaLogo1 : MonoBehaviour
 {
     public Texture2D LogoTexture;
 
-    private int x;
+    private int textureWidth;
 
-    private int y;
+    private int textureHeight;
 
-    private int h;
+    private int logoHeight;
 
-    private float z;
+    private float aspectRatio;
 
     public alnozaLogo1()
     {
@@ -25,13 +25,13 @@ public class alnozaLogo1 : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        this.x = this.LogoTexture.width;
-        this.y = this.LogoTexture.height;
-        this.z = (float)this.x / this.y;
+        this.textureWidth = this.LogoTexture.width;
+        this.textureHeight = this.LogoTexture.height;
+        this.aspectRatio = (float)this.textureWidth / this.textureHeight;
         // Integer division: a 1080 px screen gives 180; a 4:1 texture is then 720 wide.
-        this.h = Screen.height / 6;
+        this.logoHeight = Screen.height / 6;
         // Flush with the bottom-right corner, aspect ratio kept.
-        GUI.DrawTexture(new Rect(Screen.width - this.h * this.z, Screen.height - this.h, this.h * this.z, this.h), this.LogoTexture);
+        GUI.DrawTexture(new Rect(Screen.width - this.logoHeight * this.aspectRatio, Screen.height - this.logoHeight, this.logoHeight * this.aspectRatio, this.logoHeight), this.LogoTexture);
     }
 
     public virtual void Main()
