@@ -130,7 +130,7 @@ public class Player : MonoBehaviour
 	//アイドルか
 
 	//アニメーション名用
-	private string isPlayAnim;
+	private string playAnimName;
 	//アニメーション名用
 
 	//タイマー制御
@@ -194,7 +194,7 @@ public class Player : MonoBehaviour
 		
 		UnityEngine.Ray ray = default(UnityEngine.Ray);
 		UnityEngine.RaycastHit raycastHit = default(UnityEngine.RaycastHit);
-		UnityEngine.GameObject gameObject = null;
+		UnityEngine.GameObject hitObject = null;
 		// The timers advance before isStop is read below, so a timer that stops this frame is seen
 		// as stopped in the same frame.
 		this.timerObj.update();
@@ -206,9 +206,9 @@ public class Player : MonoBehaviour
 				ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
 				if (UnityEngine.Physics.Raycast(ray, out raycastHit, 1000f))
 				{
-					gameObject = raycastHit.transform.gameObject;
+					hitObject = raycastHit.transform.gameObject;
 					// A hit counts only when the hit object's name equals this object's name.
-					if (this.name == gameObject.name && !this.playFlg)
+					if (this.name == hitObject.name && !this.playFlg)
 					{
 						this.touchFlg = true;
 					}
@@ -223,8 +223,8 @@ public class Player : MonoBehaviour
 				ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
 				if (UnityEngine.Physics.Raycast(ray, out raycastHit, 1000f))
 				{
-					gameObject = raycastHit.transform.gameObject;
-					if (this.name == gameObject.name && !this.playFlg)
+					hitObject = raycastHit.transform.gameObject;
+					if (this.name == hitObject.name && !this.playFlg)
 					{
 						this.touchFlg = true;
 					}
@@ -234,40 +234,39 @@ public class Player : MonoBehaviour
 
 		if (this.touchFlg && !this.playFlg)
 		{
-			string text = this.name;
-			if (text != null)
+			if (this.name != null)
 			{
-				if (text == "chr03_F01_swim02_H(Clone)")
+				if (this.name == "chr03_F01_swim02_H(Clone)")
 				{
-					this.isPlayAnim = this.LblushAnim.name;
+					this.playAnimName = this.LblushAnim.name;
 				}
-				else if (text == "chr08_F01_blazer01_ni_H(Clone)")
+				else if (this.name == "chr08_F01_blazer01_ni_H(Clone)")
 				{
-					this.isPlayAnim = this.greetingBAnim.name;
+					this.playAnimName = this.greetingBAnim.name;
 				}
-				else if (text == "chr09_F01_sailor01_nstk_H(Clone)")
+				else if (this.name == "chr09_F01_sailor01_nstk_H(Clone)")
 				{
-					this.isPlayAnim = this.greetingBAnim.name;
+					this.playAnimName = this.greetingBAnim.name;
 				}
-				else if (text == "chr17_F01_bath02_H(Clone)")
+				else if (this.name == "chr17_F01_bath02_H(Clone)")
 				{
-					this.isPlayAnim = this.LblushAnim.name;
+					this.playAnimName = this.LblushAnim.name;
 				}
-				else if (text == "chr19_F01_pajamas_H(Clone)")
+				else if (this.name == "chr19_F01_pajamas_H(Clone)")
 				{
-					this.isPlayAnim = this.LblushAnim.name;
+					this.playAnimName = this.LblushAnim.name;
 				}
 			}
 			// The anim timer ends animOverRideTime before the clip does, so the blend back to idle
 			// starts early. For example, a 2 s clip with 0.5 s gives 1.5 s.
-			this.timerObj.setTime("anim", this.animation[this.isPlayAnim].length - this.animOverRideTime);
+			this.timerObj.setTime("anim", this.animation[this.playAnimName].length - this.animOverRideTime);
 			// Touches are refused until the clip length plus waitingTime has passed. For example,
 			// 2 s plus 10 s gives 12 s, which is well after idle has resumed.
-			this.timerObj.setTime("wait", this.animation[this.isPlayAnim].length + this.waitingTime);
+			this.timerObj.setTime("wait", this.animation[this.playAnimName].length + this.waitingTime);
 			// PingPong keeps the clip moving until the idle crossfade takes over.
-			this.animation[this.isPlayAnim].wrapMode = UnityEngine.WrapMode.PingPong;
-			this.animation[this.isPlayAnim].speed = 1f;
-			this.animation.CrossFade(this.isPlayAnim, 0.1f);
+			this.animation[this.playAnimName].wrapMode = UnityEngine.WrapMode.PingPong;
+			this.animation[this.playAnimName].speed = 1f;
+			this.animation.CrossFade(this.playAnimName, 0.1f);
 			this.defaultAnimFlg = false;
 			this.touchFlg = false;
 			this.playFlg = true;
