@@ -15,7 +15,7 @@ public class divan_change_color : MonoBehaviour
 
     public divan_change_color()
     {
-        pos = new Vector3(0f, 0f, 0f);
+        pos = Vector3.zero;
     }
 
     public virtual void Start()
