@@ -30,10 +30,8 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject gameObject) Engine.objects.Remove(gameObject);
-        }
+        // Only textures are destroyed, and they hold nothing on a graphics card here.
+        public static void Destroy(Object obj) { }
     }
 
     public class GameObject : Object
